@@ -25,7 +25,7 @@ public class animationgino : MonoBehaviour {
         // the die clip can play.
         transform.tag = "Untagged";
         transform.GetComponent<BoxCollider>().enabled = false;
-        Destroy(GetComponent<AutoMove>());
+        Destroy(GetComponent<Petrolling>());
         Destroy(transform.gameObject, 7);
 	}
 
