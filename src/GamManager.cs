@@ -181,7 +181,7 @@ public class GamManager : MonoBehaviour
                     Instantiate(dino_2, pos2_dino2.transform.position, pos2_dino2.transform.rotation);
                     dino = true;
                     genrate = true;
-                    Invoke("dinolevel3", 25);
+                    Invoke("dinolevel9", 25);
                 }
             }
         }
@@ -346,7 +346,7 @@ public class GamManager : MonoBehaviour
     }
     public void BloodFalse()
     {
-        bloodEffect.SetActive(true);
+        bloodEffect.SetActive(false);
         print("showbloodFalse");
     }
     public void RateUs()

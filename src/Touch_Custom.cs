@@ -13,6 +13,17 @@ public class Touch_Custom : MonoBehaviour {
 
     Quaternion rot_val = Quaternion.Euler(Vector3.zero);
 
+    void Update () {
+        if (Input.touchCount > 0)
+        {
+            ONTouchMovedAnywhare();
+        }
+        else
+        {
+            ONMouse();
+        }
+    }
+
 	void ONTouchMovedAnywhare () {
 
         // Dragging moves the view opposite to the finger; invert_pitch at -1 flips both axes.

@@ -25,4 +25,27 @@ public class LevelTests : Hunt
         Assert.False(manager.completePanel.activeSelf || manager.FailPanel.activeSelf || manager.Pusepanal.activeSelf || manager.SwitchGunPanal.activeSelf);
         Assert.Equal("0 / 7", manager.DinoCount.text);
     }
+
+    [Fact]
+    public void Level9SecondWaveIsItsOwn()
+    {
+        Level(9);
+
+        Kills(2);
+        Assert.Equal("dino_1 dino_2 dino_4", Spawned());
+        Run(25.1f);
+        Assert.Equal("dino_1 dino_1 dino_2 dino_2 dino_4 dino_4", Spawned());
+    }
+
+    [Fact]
+    public void BloodShowsAndHides()
+    {
+        GamManager manager = Level(1);
+        manager.bloodEffect.SetActive(false);
+
+        manager.BloodTrue();
+        Assert.True(manager.bloodEffect.activeSelf);
+        PlayerHealth.instance.effect();
+        Assert.False(manager.bloodEffect.activeSelf);
+    }
 }
