@@ -28,30 +28,30 @@ public class  TrifficControl: MonoBehaviour
 	
 	void Update ()
     {
-        float num = Vector3.Distance(base.transform.position, this.waypoints[this.CurrentIndex].transform.position);
-        if (!this.attacking)
+        float waypointDistance = Vector3.Distance(transform.position, waypoints[CurrentIndex].transform.position);
+        if (!attacking)
         {
             // Waypoints count as reached within 1 unit; the index wraps to 0 after the last one.
-            if (num > 1f)
+            if (waypointDistance > 1f)
             {
-                base.BroadcastMessage("Walk", SendMessageOptions.DontRequireReceiver);
-                Quaternion to = Quaternion.LookRotation(this.waypoints[this.CurrentIndex].transform.position - base.transform.position);
-                base.transform.rotation = Quaternion.Slerp(base.transform.rotation, to, Time.deltaTime * 50f);
-                base.transform.position = Vector3.MoveTowards(base.transform.position, this.waypoints[this.CurrentIndex].transform.position, Time.deltaTime * this.MoveSpeed);
+                BroadcastMessage("Walk", SendMessageOptions.DontRequireReceiver);
+                Quaternion to = Quaternion.LookRotation(waypoints[CurrentIndex].transform.position - transform.position);
+                transform.rotation = Quaternion.Slerp(transform.rotation, to, Time.deltaTime * 50f);
+                transform.position = Vector3.MoveTowards(transform.position, waypoints[CurrentIndex].transform.position, Time.deltaTime * MoveSpeed);
             }
-            if (num <= 1f)
+            if (waypointDistance <= 1f)
             {
-                if (this.CurrentIndex < (this.waypoints.Length - 1))
+                if (CurrentIndex < waypoints.Length - 1)
                 {
-                    this.CurrentIndex++;
+                    CurrentIndex++;
                 }
                 else
                 {
-                    this.CurrentIndex = 0;
+                    CurrentIndex = 0;
                 }
             }
         }
-        float num2 = Vector3.Distance(base.transform.position, this.Player.transform.position);
+        float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
 
         if (attacking == true)
         {
@@ -59,15 +59,15 @@ public class  TrifficControl: MonoBehaviour
 
             // Keeps charging until within 10 units, then stops charging and plays the attack
             // animation once.
-            if (num2 > 10)
+            if (playerDistance > 10)
             {
-                Quaternion jinx = Quaternion.LookRotation(Player.transform.position - transform.position);
-                transform.rotation = Quaternion.Slerp(transform.rotation, jinx, Time.deltaTime * 50f);
+                Quaternion lookRotation = Quaternion.LookRotation(Player.transform.position - transform.position);
+                transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 50f);
 
                 transform.position = Vector3.MoveTowards(transform.position, Player.transform.position, Time.deltaTime * MoveSpeed);
             }
 
-            if (num2 <= 10)
+            if (playerDistance <= 10)
             {
                 attacking = false;
                 Attack = true;
