@@ -49,15 +49,15 @@ public class Petrolling : MonoBehaviour {
     void MoveWayPoint()
     {
 
-        var dest =  Vector3.Distance(transform.position, WayPoints[waypoint_Number].gameObject.transform.position);
+        var dest =  Vector3.Distance(transform.position, WayPoints[waypoint_Number].transform.position);
 
         // A waypoint counts as reached within 4 units.
         if (dest > 4)
         {
             BroadcastMessage("Walk", SendMessageOptions.DontRequireReceiver);
-            Quaternion OtriLooka = Quaternion.LookRotation(WayPoints[waypoint_Number].gameObject.transform.position - transform.position);
-            transform.rotation = Quaternion.Slerp(transform.rotation, OtriLooka, Time.deltaTime * speed);
-            transform.position = Vector3.MoveTowards(transform.position, WayPoints[waypoint_Number].gameObject.transform.position, Time.deltaTime * MoveSpeed);
+            Quaternion lookRotation = Quaternion.LookRotation(WayPoints[waypoint_Number].transform.position - transform.position);
+            transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * speed);
+            transform.position = Vector3.MoveTowards(transform.position, WayPoints[waypoint_Number].transform.position, Time.deltaTime * MoveSpeed);
         }
         if (dest <= 4)
         {
@@ -84,7 +84,7 @@ public class Petrolling : MonoBehaviour {
         if (distance >= AttackingDistance)
         {
             BroadcastMessage("Run", SendMessageOptions.DontRequireReceiver);
-            transform.LookAt(final_Target.transform.position);
+            transform.LookAt(final_Target.position);
             // The chase runs at twice the patrol speed.
             transform.position = Vector3.MoveTowards(transform.position, final_Target.position, Time.deltaTime * MoveSpeed*2);
         }

@@ -38,8 +38,8 @@ public class dinomove : MonoBehaviour {
             var distance = Vector3.Distance(transform.position, player.transform.position);
             if (distance > 2)
             {
-                Quaternion jinx = Quaternion.LookRotation(player.transform.position - transform.position);
-                transform.rotation = Quaternion.Slerp(transform.rotation, jinx, Time.deltaTime * 100f);
+                Quaternion lookRotation = Quaternion.LookRotation(player.transform.position - transform.position);
+                transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 100f);
 
                 transform.position = Vector3.MoveTowards(transform.position, player.transform.position, Time.deltaTime * movespeed);
             }
