@@ -9,14 +9,14 @@ public class dinomove : MonoBehaviour {
 
     bool damage;
     public GameObject player;
-    bool iswalking;
+    bool isDead;
     public int bulletcounter;
     float movespeed = 5f;
 
 	// Use this for initialization
 	void Start () {
         damage = false;
-        iswalking = false;
+        isDead = false;
 
             if (damage == false)
             {
@@ -31,7 +31,7 @@ public class dinomove : MonoBehaviour {
 
         if (bulletcounter < 4 && damage == true)
         {
-            if (iswalking == false)
+            if (isDead == false)
             {
                 BroadcastMessage("Run", SendMessageOptions.DontRequireReceiver);
             }
@@ -66,7 +66,7 @@ public class dinomove : MonoBehaviour {
 
             if(bulletcounter == 4)
             {
-                iswalking = true;
+                isDead = true;
                 // RequireReceiver logs an error if no child has a die method.
                 BroadcastMessage("die", SendMessageOptions.RequireReceiver);
             }
