@@ -43,7 +43,7 @@ public class GamManager : MonoBehaviour
     public GameObject DinoContPanal;
 
     private bool genrate;
-    private bool dino;
+    private bool secondWaveDue;
     public GameObject playerPos;
     public GameObject Player;
     public GameObject SwitchGunPanal;
@@ -139,10 +139,10 @@ public class GamManager : MonoBehaviour
                 if(PlayerHealth.instance.counter == 2)
                 {
                 Instantiate(dino_4, pos4_dino4.transform.position, pos4_dino4.transform.rotation);
-                GameObject dino1 =Instantiate(dino_1, pos1_dino1.transform.position, pos1_dino1.transform.rotation);
-                    dino = true;
+                Instantiate(dino_1, pos1_dino1.transform.position, pos1_dino1.transform.rotation);
+                    secondWaveDue = true;
                     genrate = true;
-                    // A second wave follows 25 seconds later only while dino is still true.
+                    // A second wave follows 25 seconds later only while secondWaveDue is still true.
                     Invoke("dinolevel3", 25);
                 }
 
@@ -155,7 +155,7 @@ public class GamManager : MonoBehaviour
                     Instantiate(dino_5, pos5_dino5.transform.position, pos5_dino5.transform.rotation);
                     Instantiate(dino_6, pos6_dino6.transform.position, pos6_dino6.transform.rotation);
                     genrate = true;
-                    dino = true;
+                    secondWaveDue = true;
                     Invoke("dinolevel2", 25);
                 }
             }
@@ -166,7 +166,7 @@ public class GamManager : MonoBehaviour
                     Instantiate (dino_3, pos3_dino3.transform.position, pos3_dino3.transform.rotation);
                     Instantiate(dino_5, pos5_dino5.transform.position, pos5_dino5.transform.rotation);
                     Instantiate(dino_6, pos6_dino6.transform.position, pos6_dino6.transform.rotation);
-                    dino = true;
+                    secondWaveDue = true;
                     genrate = true;
                     Invoke("dinolevel10", 25);
                     print(PlayerHealth.instance.counter + "julde karo");
@@ -179,7 +179,7 @@ public class GamManager : MonoBehaviour
                     Instantiate (dino_4, pos4_dino4.transform.position, pos4_dino4.transform.rotation);
                     Instantiate(dino_1, pos1_dino1.transform.position, pos1_dino1.transform.rotation);
                     Instantiate(dino_2, pos2_dino2.transform.position, pos2_dino2.transform.rotation);
-                    dino = true;
+                    secondWaveDue = true;
                     genrate = true;
                     Invoke("dinolevel9", 25);
                 }
@@ -378,7 +378,7 @@ public class GamManager : MonoBehaviour
     /// </summary>
     void dinolevel2()
     {
-        if(dino == true )
+        if(secondWaveDue == true )
         {
             genrate = false;
         Instantiate (dino_3, pos3_dino3.transform.position, pos3_dino3.transform.rotation);
@@ -386,30 +386,30 @@ public class GamManager : MonoBehaviour
         Instantiate(dino_6, pos6_dino6.transform.position, pos6_dino6.transform.rotation);
         print(PlayerHealth.instance.counter + "julde karo");
         genrate = true;
-        dino = false;
+        secondWaveDue = false;
         }
     }
 
     void dinolevel3()
     {
-        if(dino == true )
+        if(secondWaveDue == true )
         {
         Instantiate (dino_2, pos2_dino2.transform.position, pos2_dino2.transform.rotation);
         Instantiate(dino_7, pos7_dino7.transform.position, pos7_dino7.transform.rotation);
         Instantiate(dino_8, pos8_dino8.transform.position, pos8_dino8.transform.rotation);
           print(PlayerHealth.instance.counter + "julde karo");
-        dino = false;
+        secondWaveDue = false;
         }
     }
      void dinolevel9()
     {
-        if(dino == true )
+        if(secondWaveDue == true )
         {
         Instantiate (dino_4, pos4_dino4.transform.position, pos4_dino4.transform.rotation);
         Instantiate(dino_1, pos1_dino1.transform.position, pos1_dino1.transform.rotation);
         Instantiate(dino_2, pos2_dino2.transform.position, pos2_dino2.transform.rotation);
          print(PlayerHealth.instance.counter + "julde karo");
-        dino = false;
+        secondWaveDue = false;
         }
     }
    /// <summary>
@@ -417,7 +417,7 @@ public class GamManager : MonoBehaviour
    /// </summary>
    void dinolevel10()
      {
-        if(dino == true )
+        if(secondWaveDue == true )
         {
         Instantiate (dino_3, pos3_dino3.transform.position, pos3_dino3.transform.rotation);
         Instantiate(dino_5, pos5_dino5.transform.position, pos5_dino5.transform.rotation);
@@ -426,7 +426,7 @@ public class GamManager : MonoBehaviour
         Instantiate (dino_3, pos3_dino3.transform.position, pos3_dino3.transform.rotation);
         Instantiate(dino_5, pos5_dino5.transform.position, pos5_dino5.transform.rotation);
         Instantiate(dino_6, pos6_dino6.transform.position, pos6_dino6.transform.rotation);
-         dino = false;
+         secondWaveDue = false;
         }
    }
 
