@@ -191,9 +191,9 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            // Progress only rises when the stored count is not ahead of this level, so replaying
-            // an old level does not push it further.
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            // Progress only rises when the stored count is behind this level, so replaying a
+            // completed level does not push it further.
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }      
             // The complete panel opens 6 seconds after the last kill.
@@ -204,7 +204,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             } 
             Invoke("Panals", 6);
@@ -213,7 +213,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -222,7 +222,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -231,15 +231,17 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            // Level 5 writes 5 directly instead of incrementing.
-            PlayerPrefs.SetInt("LevelsCompleted", 5);
+            // Level 5 writes 5 directly instead of incrementing, unless progress is already past it.
+            if(PlayerPrefs.GetInt("LevelsCompleted") < 5){
+                 PlayerPrefs.SetInt("LevelsCompleted", 5);
+            }
             Invoke("Panals", 6);
         }
         if (MenuMain.currentLevel == 6 && PlayerHealth.instance.counter == DinoToKill && CallOnce == false && isLevelFailed == false)
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -248,7 +250,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -257,7 +259,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -266,7 +268,7 @@ public class GamManager : MonoBehaviour
         {
             isLevelComplete = true;
             CallOnce = true;
-            if(PlayerPrefs.GetInt("LevelsCompleted") <= MenuMain.currentLevel){
+            if(PlayerPrefs.GetInt("LevelsCompleted") < MenuMain.currentLevel){
                  PlayerPrefs.SetInt("LevelsCompleted", PlayerPrefs.GetInt("LevelsCompleted") + 1);
             }
             Invoke("Panals", 6);
@@ -334,6 +336,7 @@ public class GamManager : MonoBehaviour
     public void Resume() 
     {
         Pusepanal.SetActive(false);
+        DinoContPanal.SetActive(true);
         Time.timeScale = 1;
     }
 

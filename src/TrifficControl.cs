@@ -96,11 +96,12 @@ public class  TrifficControl: MonoBehaviour
                 attacking = true;
             }
 
-            // The seventh hit plays the die animation.
+            // The seventh hit plays the die animation and stops the walking and charging.
             if (bulletCounter > 6)
             {
                 Attack = false;
                 BroadcastMessage("die", SendMessageOptions.DontRequireReceiver);
+                enabled = false;
             }
         }
     }

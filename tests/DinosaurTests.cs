@@ -102,7 +102,9 @@ public class DinosaurTests : Hunt
             Hit(dino);
         Assert.False(dino.GetComponent<Animation>().IsPlaying("die"));
         Hit(dino);
-        Assert.True(dino.GetComponent<Animation>().IsPlaying("die"));
+        Vector3 dead = dino.transform.position;
+        Assert.Equal(new[] { "die" }, Clips(dino, 1));
+        Assert.Equal(dead, dino.transform.position);
     }
 
     [Fact]

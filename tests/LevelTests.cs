@@ -43,10 +43,12 @@ public class LevelTests : Hunt
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsCompleted"));
     }
 
-    // Progress does not rise when already ahead of the level played; levels 5 and 10 write theirs.
+    // Progress does not rise on a level already completed; levels 5 and 10 write theirs, and never
+    // lower it.
     [Theory]
-    [InlineData(3, 7, 5, 5)]
+    [InlineData(3, 7, 3, 3)]
     [InlineData(5, 5, 0, 5)]
+    [InlineData(5, 5, 8, 8)]
     [InlineData(10, 11, 0, 10)]
     public void ProgressRule(int level, int target, int before, int after)
     {
@@ -127,6 +129,7 @@ public class LevelTests : Hunt
         Assert.False(manager.SwitchGunPanal.activeSelf);
         manager.Resume();
         Assert.False(manager.Pusepanal.activeSelf);
+        Assert.True(manager.DinoContPanal.activeSelf);
         Run(2.9f);
         Assert.False(manager.SwitchGunPanal.activeSelf);
         Run(0.2f);
