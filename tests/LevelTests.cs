@@ -43,8 +43,8 @@ public class LevelTests : Hunt
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsCompleted"));
     }
 
-    // Progress does not rise on a level already completed; levels 5 and 10 write theirs, and never
-    // lower it.
+    // Progress does not rise on a level already completed; levels 5 and 10 write theirs, and level
+    // 5 never lowers it.
     [Theory]
     [InlineData(3, 7, 3, 3)]
     [InlineData(5, 5, 0, 5)]
